@@ -27,6 +27,19 @@ namespace evveVan.Engine
         public int wordsInIndex;
         public IntPtr fileName;  // UTF-8
         public IntPtr indexPath; // UTF-8
+
+        public void copyTo(IndexProgressInfo info)
+        {
+            info.UpdateType   = (MessageCode)this.updateType;
+            info.Step         = (IndexingStep)this.step;
+            info.PercentDone  = this.percentDone;
+            info.FilesToIndex = this.filesToIndex;
+            info.FilesIndexed = this.filesIndexed;
+            info.DocsInIndex  = this.docsInIndex;
+            info.WordsInIndex = this.wordsInIndex;
+            info.FileName     = Utils.MakeStringFromUtf8(this.fileName);
+            info.IndexPath    = Utils.MakeStringFromUtf8(this.indexPath);
+        }
     }
 
     // The caller's data source: the engine calls back through these to read its documents
