@@ -13,5 +13,15 @@ namespace evveVan.Engine
         public int index;
         public int typeId;
         public int isFolder;
+
+        public void copyTo(ContainerItem item)
+        {
+            item.Name = Utils.MakeStringFromUtf8(name);
+            item.Size = size;
+            item.Modified = Utils.MakeDate(modified);
+            item.Index = index;
+            item.TypeId = (TypeId)typeId;
+            item.IsFolder = isFolder != 0;
+        }
     }
 }
