@@ -79,3 +79,17 @@ Results* resultsOf(dts_pi_SearchResults* r);     // creates the results when the
 void syncCount(dts_pi_SearchResults* r);
 void fillItem(const Item& it, dts_pi_SearchResultsItem* out);
 Item makeItem(const Doc& d, const std::string& indexPath, const std::vector<int>& hits, int whichIndex);
+
+// ---- search ----
+struct dts_pi_SearchJob {
+    int StructSize, AutoStopLimit, MaxFilesToRetrieve, Fuzziness, SearchFlags, TimeoutSeconds;
+    const char16_t *Request, *FileConditions, *BooleanConditions, *IndexesToSearch;
+    int bWantOutputSearchFilter;
+    const char16_t *FoldersToSearch, *IncludeFilters, *ExcludeFilters;
+    int UnindexedSearchFlags;
+    void *IndexCacheHandle, *SearchFilterHandle;
+    const char16_t* FieldWeights;
+};
+struct dts_pi_SearchStatusHandler;
+// Runs job's search into out (replacing its items); handler may be null.
+void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* err, dts_pi_SearchStatusHandler* handler);
