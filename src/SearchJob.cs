@@ -19,18 +19,40 @@ namespace evveVan.Engine
         public SearchResults Results { get; private set; }
         public ErrorReturn Errors { get; } = new ErrorReturn();
 
-        // Runs the search into a new Results (the caller disposes it); its errors are in Errors.
+        // Runs the search into a new Results, which the caller disposes.
         public bool Execute()
         {
             var job = MakeJob();
             var err = new dts_pi_Error_Return();
-            var handler = MakeStatusHandler();
+            var s = StatusHandler;
+            handler = s == null ? new dts_pi_SearchStatusHandler() : new dts_pi_SearchStatusHandler
+            {
+                bHaveData = 1,
+                pOnFoundFn = (ref item, ref ret, h) =>
+                {
+                    var found = new SearchResultsItem();
+                    item.copyTo(found);
+                    s.OnFound(found);
+                },
+                pOnProgressUpdateFn = (ref prog, ref file, h) =>
+                {
+                    var info = new SearchProgressInfo();
+                    prog.copyTo(info);
+                    s.OnProgressUpdate(info);
+                },
+                pOnSearchingFileFn = (file, filesToSearch, filesSearched, h) => s.OnSearchingFile(Utils.MakeStringFromUtf8(file), filesSearched, filesToSearch),
+                pOnSearchingIndexFn = (indexPath, h) => s.OnSearchingIndex(Utils.MakeStringFromUtf8(indexPath)),
+                pCheckForAbortFn = h => (int)s.CheckForAbort(),
+            };
             Results = new SearchResults();
             EngineApi.dts_pi_ExecuteSearchJob(ref job, ref Results.Native, ref err, ref handler);
             GC.KeepAlive(this);
             Errors.Take(ref err);
             return !Errors.Failed;
         }
+
+        // Kept in a field so its delegates live while the engine may call them.
+        private dts_pi_SearchStatusHandler handler;
 
         internal dts_pi_SearchJob MakeJob()
         {
@@ -46,43 +68,6 @@ namespace evveVan.Engine
                 ExcludeFilters = string.Join("\t", ExcludeFilters),
                 UnindexedSearchFlags = (int)UnindexedSearchFlags,
             };
-        }
-
-        // The delegates are kept in fields so they live while the engine may call them.
-        private dts_pi_SearchStatus_OnFoundFn onFound;
-        private dts_pi_SearchStatus_OnProgressUpdateFn onProgressUpdate;
-        private dts_pi_SearchStatus_OnSearchingFileFn onSearchingFile;
-        private dts_pi_SearchStatus_OnSearchingIndexFn onSearchingIndex;
-        private dts_pi_CheckForAbortStaticFn checkForAbort;
-
-        private dts_pi_SearchStatusHandler MakeStatusHandler()
-        {
-            var handler = new dts_pi_SearchStatusHandler();
-            if (StatusHandler == null)
-                return handler;
-            onFound = (ref dts_pi_SearchResultsItem found, ref dts_pi_SearchProgressReturn ret, IntPtr thisHandle) =>
-            {
-                var item = new SearchResultsItem();
-                found.copyTo(item);
-                StatusHandler.OnFound(item);
-            };
-            onProgressUpdate = (ref dts_pi_SearchProgressInfo prog, ref dts_pi_SearchFileInfo file, IntPtr thisHandle) =>
-            {
-                var info = new SearchProgressInfo();
-                prog.copyTo(info);
-                StatusHandler.OnProgressUpdate(info);
-            };
-            onSearchingFile = (file, filesToSearch, filesSearched, thisHandle) =>
-                StatusHandler.OnSearchingFile(Utils.MakeStringFromUtf8(file), filesSearched, filesToSearch);
-            onSearchingIndex = (indexPath, thisHandle) => StatusHandler.OnSearchingIndex(Utils.MakeStringFromUtf8(indexPath));
-            checkForAbort = thisHandle => (int)StatusHandler.CheckForAbort();
-            handler.bHaveData = 1;
-            handler.pOnFoundFn = onFound;
-            handler.pOnProgressUpdateFn = onProgressUpdate;
-            handler.pOnSearchingFileFn = onSearchingFile;
-            handler.pOnSearchingIndexFn = onSearchingIndex;
-            handler.pCheckForAbortFn = checkForAbort;
-            return handler;
         }
     }
 }

@@ -12,19 +12,14 @@ namespace evveVan.Engine
             get { return Native.count; }
         }
 
-        public SearchResultsItem this[int i]
-        {
-            get { return GetItem(i); }
-        }
-
         public SearchResultsItem GetItem(int i)
         {
-            var native = new dts_pi_SearchResultsItem();
-            if (!EngineApi.dts_pi_SR_GetNthDoc(Native.resultsHandle, i, ref native))
+            var item = new dts_pi_SearchResultsItem();
+            if (!EngineApi.dts_pi_SR_GetNthDoc(Native.resultsHandle, i, ref item))
                 throw new ArgumentOutOfRangeException(nameof(i));
-            var item = new SearchResultsItem();
-            native.copyTo(item);
-            return item;
+            var found = new SearchResultsItem();
+            item.copyTo(found);
+            return found;
         }
 
         public void Dispose()
@@ -32,12 +27,6 @@ namespace evveVan.Engine
             if (Native.resultsHandle != IntPtr.Zero)
                 EngineApi.dts_pi_SR_DeleteResults(Native.resultsHandle);
             Native = new dts_pi_SearchResults();
-            GC.SuppressFinalize(this);
-        }
-
-        ~SearchResults()
-        {
-            Dispose();
         }
     }
 }

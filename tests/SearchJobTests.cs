@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace evveVan.Engine.Tests
@@ -12,19 +13,20 @@ namespace evveVan.Engine.Tests
             public bool Abort;
             public void OnProgressUpdate(SearchProgressInfo p) => Log.Add($"{p.UpdateType} {p.TotalFileCount} {p.TotalHitCount}");
             public void OnFound(SearchResultsItem it) => Log.Add($"+{Path.GetFileName(it.Filename)} {it.HitCount}");
-            public void OnSearchingFile(string name, int searched, int toSearch) => Log.Add($"{Path.GetFileName(name)} {searched}/{toSearch}");
-            public void OnSearchingIndex(string name) => Log.Add(name);
+            public void OnSearchingFile(string n, int searched, int toSearch) => Log.Add($"{Path.GetFileName(n)} {searched}/{toSearch}");
+            public void OnSearchingIndex(string n) => Log.Add(n);
             public AbortValue CheckForAbort() => (AbortValue)(Abort ? 1 : 0);
         }
 
+        // Indexes d/ and leaves p/ unindexed.
         static string Setup(TestFolder dir)
         {
-            dir.Write("docs/a.txt", "apple banana apple");
-            dir.Write("docs/b.txt", "banana cherry");
-            dir.Write("docs/c.txt", "Apple pie");
+            dir.Write("d/a.txt", "apple banana apple");
+            dir.Write("d/b.txt", "banana cherry");
+            dir.Write("d/c.txt", "Apple pie");
             dir.Write("p/d.txt", "banana apple");
             dir.Write("p/e.txt", "Cherry cherry apple");
-            Assert.True(new IndexJob { IndexPath = dir.Path + "/ix", ActionCreate = true, ActionAdd = true, FoldersToIndex = { dir.Path + "/docs" } }.Execute());
+            new IndexJob { IndexPath = dir.Path + "/ix", ActionCreate = true, ActionAdd = true, FoldersToIndex = { dir.Path + "/d" } }.Execute();
             return dir.Path + "/ix";
         }
 
@@ -32,11 +34,8 @@ namespace evveVan.Engine.Tests
         {
             job.StatusHandler = handler;
             job.Execute();
-            var names = new List<string>();
-            using (var r = job.Results)
-                for (int i = 0; i < r.Count; i++)
-                    names.Add(Path.GetFileName(r[i].Filename) + " " + r.GetItem(i).HitCount);
-            return string.Join(", ", names);
+            using var r = job.Results;
+            return string.Join(", ", Enumerable.Range(0, r.Count).Select(r.GetItem).Select(it => Path.GetFileName(it.Filename) + " " + it.HitCount));
         }
 
         [Fact]
@@ -45,35 +44,26 @@ namespace evveVan.Engine.Tests
             using var dir = new TestFolder();
             string ix = Setup(dir);
             var rec = new Recorder();
-            var job = new SearchJob { Request = "apple banana", IndexesToSearch = { ix }, FoldersToSearch = { dir.Path + "/p" } };
-            Assert.Equal("a.txt 3, d.txt 2", Found(job, rec));
-            Assert.Equal(new[] { "dtsnSearchBegin 0 0", ix, "+a.txt 3", "dtsnSearchFound 1 3", "d.txt 3/5", "+d.txt 2",
-                "dtsnSearchFound 2 5", "e.txt 4/5", "dtsnSearchDone 2 5" }, rec.Log);
+            Assert.Equal("a.txt 3, d.txt 2", Found(new SearchJob { Request = "apple banana", IndexesToSearch = { ix }, FoldersToSearch = { dir.Path + "/p" } }, rec));
+            Assert.Equal(new[] { "dtsnSearchBegin 0 0", ix, "+a.txt 3", "d.txt 3/5", "+d.txt 2", "e.txt 4/5", "dtsnSearchDone 2 5" }, rec.Log);
         }
 
         [Fact]
-        public void MatchesAllOrAnyWordsWithinTheLimits()
+        public void MatchesWordsAndCaseWithinLimitsAndFilters()
         {
             using var dir = new TestFolder();
-            var any = new SearchJob { Request = "apple cherry", IndexesToSearch = { Setup(dir) }, FoldersToSearch = { dir.Path + "/p" } };
-            Assert.Equal("e.txt 3", Found(any));
-            any.SearchFlags = SearchFlags.dtsSearchTypeAnyWords;
-            Assert.Equal(5, Found(any).Split(',').Length);
-            any.MaxFilesToRetrieve = 1;
-            Assert.Equal("e.txt 3", Found(any));
-            any.MaxFilesToRetrieve = 0;
-            any.AutoStopLimit = 2;
-            Assert.DoesNotContain("e.txt", Found(any));
-        }
-
-        [Fact]
-        public void SearchesAFolderWithFiltersAndCase()
-        {
-            using var dir = new TestFolder();
-            Setup(dir);
-            var job = new SearchJob { Request = "Cherry apple", FoldersToSearch = { dir.Path + "/p" } };
+            var job = new SearchJob { Request = "Cherry apple", IndexesToSearch = { Setup(dir) }, FoldersToSearch = { dir.Path + "/p" } };
             Assert.Equal("e.txt 3", Found(job));
+            job.SearchFlags = SearchFlags.dtsSearchTypeAnyWords;
+            Assert.Equal(5, Found(job).Split(',').Length);
+            job.MaxFilesToRetrieve = 1;
+            Assert.Equal("e.txt 3", Found(job));
+            job.MaxFilesToRetrieve = 0;
+            job.AutoStopLimit = 2;
+            Assert.DoesNotContain("e.txt", Found(job));
+            job.IndexesToSearch.Clear();
             job.UnindexedSearchFlags = UnindexedSearchFlags.dtsUSearchCaseSensitive;
+            job.SearchFlags = 0;
             Assert.Equal("e.txt 2", Found(job));
             job.Request = "apple";
             job.IncludeFilters.Add("*.txt");

@@ -1,14 +1,14 @@
-// Stand-in of the native evveVan Engine: search jobs over indexes and folders not indexed. See engine.h.
+// Stand-in of the native evveVan Engine: searching indexes and folders not indexed. See engine.h.
 #include "engine.h"
 #include <algorithm>
 #include <filesystem>
+#include <set>
 
 struct dts_pi_SearchProgressInfo { int structSize, updateType, filesToSearch, filesSearched, totalHitCount, totalFileCount; const char* currentIndexPath; };
 struct dts_pi_SearchFileInfo { int structSize; const char* filename; int hitCount; };
-struct dts_pi_SearchProgressReturn { int vetoThisItem, changedItemScore, newItemScore; };
 struct dts_pi_SearchStatusHandler {
     int bHaveData; void* thisHandle;
-    void (*pOnFoundFn)(dts_pi_SearchResultsItem*, dts_pi_SearchProgressReturn*, void*);
+    void (*pOnFoundFn)(dts_pi_SearchResultsItem*, int* progressReturn, void*);
     void (*pOnProgressUpdateFn)(dts_pi_SearchProgressInfo*, dts_pi_SearchFileInfo*, void*);
     void (*pOnSearchingFileFn)(const char* file, int filesToSearch, int filesSearched, void*);
     void (*pOnSearchingIndexFn)(const char* indexPath, void*);
@@ -18,117 +18,90 @@ struct dts_pi_SearchStatusHandler {
 // Hits of a case-sensitive request: its words as written.
 static std::vector<int> exactHits(const std::string& text, const std::string& req, bool any)
 {
-    std::vector<std::string> terms;
-    for (const Word& w : words(req))
-        terms.push_back(req.substr(w.start, w.end - w.start));
-    std::vector<bool> seen(terms.size());
+    std::set<std::string> terms, seen;
     std::vector<int> hits;
+    for (const Word& w : words(req))
+        terms.insert(req.substr(w.start, w.end - w.start));
     std::vector<Word> ws = words(text);
     for (size_t i = 0; i < ws.size(); i++)
-        for (size_t t = 0; t < terms.size(); t++)
-            if (text.compare(ws[i].start, ws[i].end - ws[i].start, terms[t]) == 0) {
-                if (hits.empty() || hits.back() != (int)i) hits.push_back((int)i);
-                seen[t] = true;
-            }
-    return !any && std::count(seen.begin(), seen.end(), false) ? std::vector<int>() : hits;
-}
-
-// One run of a search: what it found, whom it tells and whether it must stop.
-struct SearchRun {
-    const dts_pi_SearchJob* job; Results* out; dts_pi_Error_Return* err; dts_pi_SearchStatusHandler* h;
-    Request req; std::string index; int toSearch = 0, searched = 0, hitCount = 0; bool stop = false;
-
-    bool on() const { return h && h->bHaveData; }
-
-    void progress(int type, const std::string& file = "", int hits = 0)
-    {
-        dts_pi_SearchProgressInfo p = {sizeof(p), type, toSearch, searched, hitCount, (int)out->items.size(), index.c_str()};
-        dts_pi_SearchFileInfo f = {sizeof(f), file.c_str(), hits};
-        if (on() && h->pOnProgressUpdateFn) h->pOnProgressUpdateFn(&p, &f, h->thisHandle);
-    }
-
-    bool next()
-    {
-        if (!stop && on() && h->pCheckForAbortFn && h->pCheckForAbortFn(h->thisHandle)) {
-            addError(err, errAborted, "The search was stopped by the caller");
-            stop = true;
-        }
-        return !stop;
-    }
-
-    void found(const Doc& d, const std::vector<int>& hits, int which)
-    {
-        searched++;
-        if (hits.empty())
-            return;
-        out->items.push_back(makeItem(d, index, hits, which));
-        hitCount += (int)hits.size();
-        dts_pi_SearchResultsItem it;
-        dts_pi_SearchProgressReturn r = {};
-        fillItem(out->items.back(), &it);
-        if (on() && h->pOnFoundFn) h->pOnFoundFn(&it, &r, h->thisHandle);
-        progress(2004 /* dtsnSearchFound */, d.name, (int)hits.size());
-        stop |= job->AutoStopLimit > 0 && (int)out->items.size() >= job->AutoStopLimit;
-    }
-};
-
-static bool matchesAny(const std::vector<std::string>& filters, const std::string& path)
-{
-    for (const std::string& f : filters)
-        if (wildcardMatch(f, path) || wildcardMatch(f, path.substr(path.rfind('/') + 1))) return true;
-    return false;
+        if (terms.count(text.substr(ws[i].start, ws[i].end - ws[i].start)))
+            seen.insert(text.substr(ws[i].start, ws[i].end - ws[i].start)), hits.push_back((int)i);
+    return any || seen.size() == terms.size() ? hits : std::vector<int>();
 }
 
 void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* err, dts_pi_SearchStatusHandler* h)
 {
-    std::string request = utf8(job->Request);
-    SearchRun run{job, out, err, h, parseRequest(request, job->SearchFlags)};
+    namespace fs = std::filesystem;
+    static dts_pi_SearchStatusHandler none{};
+    h = h && h->bHaveData ? h : &none;
+    std::string request = utf8(job->Request), index;
+    Request req = parseRequest(request, job->SearchFlags);
+    std::vector<std::string> paths = splitList(utf8(job->IndexesToSearch)), inc = splitList(utf8(job->IncludeFilters)),
+        exc = splitList(utf8(job->ExcludeFilters));
+    std::set<std::string> files;
+    std::vector<std::pair<int, Doc>> docs; // each with the index it is in, -1 for a file
     out->items.clear();
     out->request = request;
-    std::vector<std::string> paths = splitList(utf8(job->IndexesToSearch)), folders = splitList(utf8(job->FoldersToSearch)), files,
-        include = splitList(utf8(job->IncludeFilters)), exclude = splitList(utf8(job->ExcludeFilters));
-    if (run.req.terms.empty())
+    if (req.terms.empty())
         return addError(err, errBadArgument, "The request has no words");
-    if (paths.empty() && folders.empty())
-        return addError(err, errBadArgument, "No index or folder to search");
-    std::vector<Index> ixs(paths.size());
-    for (size_t i = 0; i < ixs.size(); i++) {
-        ixs[i].path = paths[i];
-        if (!ixs[i].load()) { addError(err, errNotFound, "No index at " + paths[i]); ixs[i].path.clear(); }
-        for (const Doc& d : ixs[i].docs) run.toSearch += !d.deleted;
+    for (int i = 0; i < (int)paths.size(); i++) {
+        Index ix;
+        ix.path = paths[i];
+        if (!ix.load()) addError(err, errNotFound, "No index at " + paths[i]);
+        for (const Doc& d : ix.docs)
+            if (!d.deleted) docs.push_back({i, d});
     }
-    for (const std::string& folder : folders) {
+    auto match = [](const std::vector<std::string>& filters, const std::string& path) {
+        for (const std::string& f : filters)
+            if (wildcardMatch(f, path) || wildcardMatch(f, path.substr(path.rfind('/') + 1))) return true;
+        return false;
+    };
+    for (const std::string& folder : splitList(utf8(job->FoldersToSearch))) {
         std::error_code ec;
-        if (!std::filesystem::is_directory(folder, ec)) { addError(err, errNotFound, "Folder to search not found: " + folder); continue; }
-        for (const auto& e : std::filesystem::recursive_directory_iterator(folder, ec))
-            if (e.is_regular_file() && (include.empty() || matchesAny(include, e.path())) && !matchesAny(exclude, e.path()))
-                files.push_back(e.path());
+        fs::recursive_directory_iterator e(folder, fs::directory_options::skip_permission_denied, ec), end;
+        if (ec) addError(err, errNotFound, "Folder to search not found: " + folder);
+        for (; e != end; e.increment(ec))
+            if (e->is_regular_file() && (inc.empty() || match(inc, e->path())) && !match(exc, e->path()))
+                files.insert(e->path());
     }
-    std::sort(files.begin(), files.end());
-    run.toSearch += (int)files.size();
-    run.progress(2001 /* dtsnSearchBegin */);
-    for (size_t i = 0; i < ixs.size() && run.next(); i++) {
-        if ((run.index = ixs[i].path).empty())
-            continue;
-        if (run.on() && h->pOnSearchingIndexFn) h->pOnSearchingIndexFn(run.index.c_str(), h->thisHandle);
-        for (const Doc& d : ixs[i].docs)
-            if (!d.deleted && run.next()) run.found(d, hitsIn(d.text, run.req), (int)i);
-    }
-    run.index.clear();
-    for (const std::string& f : files) {
-        if (!run.next())
+    for (const std::string& f : files)
+        docs.push_back({-1, Doc()}), docs.back().second.name = f;
+    int n = (int)docs.size(), k = 0, hitCount = 0;
+    auto progress = [&](int type) {
+        dts_pi_SearchProgressInfo p = {sizeof(p), type, n, k, hitCount, (int)out->items.size(), ""};
+        dts_pi_SearchFileInfo f = {sizeof(f), ""};
+        if (h->pOnProgressUpdateFn) h->pOnProgressUpdateFn(&p, &f, h->thisHandle);
+    };
+    progress(2001 /* dtsnSearchBegin */);
+    for (; k < n; k++) {
+        if (h->pCheckForAbortFn && h->pCheckForAbortFn(h->thisHandle)) {
+            addError(err, errAborted, "The search was stopped by the caller");
             break;
-        if (run.on() && h->pOnSearchingFileFn) h->pOnSearchingFileFn(f.c_str(), run.toSearch, run.searched, h->thisHandle);
-        Doc d;
-        d.name = f; d.date = fileTime(f);
-        if (!readFile(f, d.text)) { addError(err, errReadFailed, "Cannot read " + f); continue; }
-        d.size = (int64_t)d.text.size(); d.typeId = detectType(d.text);
-        run.found(d, job->UnindexedSearchFlags & 1 /* dtsUSearchCaseSensitive */ ? exactHits(d.text, request, run.req.any) : hitsIn(d.text, run.req), 0);
+        }
+        auto& [i, d] = docs[k];
+        index = i < 0 ? "" : paths[i];
+        if (i >= 0 && (k == 0 || docs[k - 1].first != i) && h->pOnSearchingIndexFn) h->pOnSearchingIndexFn(index.c_str(), h->thisHandle);
+        if (i < 0) {
+            if (h->pOnSearchingFileFn) h->pOnSearchingFileFn(d.name.c_str(), n, k, h->thisHandle);
+            if (!readFile(d.name, d.text)) { addError(err, errReadFailed, "Cannot read " + d.name); continue; }
+            d.date = fileTime(d.name); d.size = (int64_t)d.text.size(); d.typeId = detectType(d.text);
+        }
+        std::vector<int> hits = i < 0 && job->UnindexedSearchFlags & 1 /* dtsUSearchCaseSensitive */ ? exactHits(d.text, request, req.any) : hitsIn(d.text, req);
+        if (hits.empty())
+            continue;
+        out->items.push_back(makeItem(d, index, hits, std::max(i, 0)));
+        hitCount += (int)hits.size();
+        dts_pi_SearchResultsItem it;
+        int ret[3] = {}; // dts_pi_SearchProgressReturn
+        fillItem(out->items.back(), &it);
+        if (h->pOnFoundFn) h->pOnFoundFn(&it, ret, h->thisHandle);
+        if (job->AutoStopLimit > 0 && (int)out->items.size() >= job->AutoStopLimit)
+            break;
     }
     std::stable_sort(out->items.begin(), out->items.end(), [](const Item& a, const Item& b) { return a.score > b.score; });
     if (job->MaxFilesToRetrieve > 0 && (int)out->items.size() > job->MaxFilesToRetrieve)
         out->items.resize(job->MaxFilesToRetrieve);
-    run.progress(2002 /* dtsnSearchDone */);
+    progress(2002 /* dtsnSearchDone */);
 }
 
 API void dts_pi_ExecuteSearchJob(const dts_pi_SearchJob* job, dts_pi_SearchResults* res, dts_pi_Error_Return* err, dts_pi_SearchStatusHandler* h)
