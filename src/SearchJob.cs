@@ -15,6 +15,7 @@ namespace evveVan.Engine
         public List<string> IncludeFilters = new List<string>();
         public List<string> ExcludeFilters = new List<string>();
         public UnindexedSearchFlags UnindexedSearchFlags;
+        public SearchFilter SearchFilter;
         public ISearchStatusHandler StatusHandler;
         public SearchResults Results { get; private set; }
         public ErrorReturn Errors { get; } = new ErrorReturn();
@@ -45,6 +46,7 @@ namespace evveVan.Engine
                 IncludeFilters = string.Join("\t", IncludeFilters),
                 ExcludeFilters = string.Join("\t", ExcludeFilters),
                 UnindexedSearchFlags = (int)UnindexedSearchFlags,
+                SearchFilterHandle = SearchFilter == null ? IntPtr.Zero : SearchFilter.Handle,
             };
         }
 

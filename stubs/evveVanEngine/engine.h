@@ -93,3 +93,6 @@ struct dts_pi_SearchJob {
 struct dts_pi_SearchStatusHandler;
 // Runs job's search into out (replacing its items); handler may be null.
 void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* err, dts_pi_SearchStatusHandler* handler);
+
+// ---- search filters (filter.cpp) ----
+bool filterSelects(void* filter, const std::string& indexPath, int docId); // true when filter is null

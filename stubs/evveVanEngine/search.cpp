@@ -112,7 +112,7 @@ void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* e
             continue;
         if (run.on() && h->pOnSearchingIndexFn) h->pOnSearchingIndexFn(run.index.c_str(), h->thisHandle);
         for (const Doc& d : ixs[i].docs)
-            if (!d.deleted && run.next()) run.found(d, hitsIn(d.text, run.req), (int)i);
+            if (!d.deleted && filterSelects(job->SearchFilterHandle, run.index, d.id) && run.next()) run.found(d, hitsIn(d.text, run.req), (int)i);
     }
     run.index.clear();
     for (const std::string& f : files) {
