@@ -37,7 +37,7 @@ namespace evveVan.Engine.Tests
                 Assert.True(f.Write(file));
                 var found = Search(ix, "apple", SearchFilter.Read(file));
                 Assert.Equal(1, found.Count);
-                Assert.EndsWith("red_apple.txt", found[0].Filename);
+                Assert.EndsWith("red_apple.txt", found.GetItem(0).Filename);
             }
         }
 
