@@ -49,7 +49,7 @@ void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* e
         ix.path = paths[i];
         if (!ix.load()) addError(err, errNotFound, "No index at " + paths[i]);
         for (const Doc& d : ix.docs)
-            if (!d.deleted) docs.push_back({i, d});
+            if (!d.deleted && filterSelects(job->SearchFilterHandle, paths[i], d.id)) docs.push_back({i, d});
     }
     auto match = [](const std::vector<std::string>& filters, const std::string& path) {
         for (const std::string& f : filters)
