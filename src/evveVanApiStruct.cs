@@ -117,6 +117,16 @@ namespace evveVan.Engine
       public UInt32 kwordsInIndex;
       [MarshalAs(UnmanagedType.ByValArray, SizeConst = 18, ArraySubType = UnmanagedType.I4)]
       public Int32[] reserved;
+
+      public void copyTo(IndexProgressInfo info)
+      {
+        info.UpdateType = MessageCode.dtsnIndexVerifyProgress;
+        info.Step = (IndexingStep)step;
+        info.PercentDone = percentDone;
+        info.FilesToIndex = docsToVerify;
+        info.FilesIndexed = docsVerified;
+        info.WordsInIndex = wordsVerified;
+      }
     }
 
 

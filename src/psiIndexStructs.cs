@@ -58,10 +58,8 @@ namespace evveVan.Engine
     internal struct dts_pi_DataSourceDoc
     {
         public IntPtr Name;        // UTF-16
-        public IntPtr DisplayName; // UTF-16
         public IntPtr Fields;      // UTF-16, name and value pairs separated by tabs
         public long ModifiedTime;  // seconds since 1970, UTC
-        public long Size;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
@@ -76,5 +74,17 @@ namespace evveVan.Engine
         public long createdDate;  // seconds since 1970, UTC
         public long updatedDate;
         public long compressedDate;
+
+        public void copyTo(IndexInfo info)
+        {
+            info.DocCount = docCount;
+            info.ObsoleteCount = obsoleteCount;
+            info.WordCount = wordCount;
+            info.Flags = (IndexingFlags)flags;
+            info.IndexSize = indexSize;
+            info.Created = Utils.MakeDate(createdDate);
+            info.Updated = Utils.MakeDate(updatedDate);
+            info.Compressed = Utils.MakeDate(compressedDate);
+        }
     }
 }

@@ -32,6 +32,17 @@ namespace evveVan.Engine {
         public int percentDone;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I4)]
         public int[] reserved;
+
+        public void copyTo(IndexProgressInfo info)
+        {
+            info.UpdateType = MessageCode.dtsnIndexMergeJobProgress;
+            info.Step = (IndexingStep)step;
+            info.PercentDone = percentDone;
+            info.FilesToIndex = docsToMerge;
+            info.FilesIndexed = docsMerged;
+            info.WordsInIndex = wordsMerged;
+            info.FileName = Utils.MakeStringFromUtf8(text);
+        }
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
