@@ -16,6 +16,10 @@ foreach (string e in index.Errors.Messages.Concat(search.Errors.Messages))
 using var results = search.Results;
 for (int i = 0; i < results.Count; i++)
     Console.WriteLine($"{results.GetItem(i).Filename}: {results.GetItem(i).HitCount} hits");
+using var report = new SearchReportJob(results) { WordsOfContext = 4, ContextSeparator = "\n  ", BeforeHit = "[", AfterHit = "]", FileHeader = "%filename%:\n  ", FileFooter = "\n" };
+report.SelectAll();
+report.Execute(); // the hits in context
+Console.Write(report.OutputString);
 if (Directory.Exists(ix))
     Directory.Delete(ix, true);
 return index.Errors.Failed || search.Errors.Failed ? 1 : 0;

@@ -4,7 +4,7 @@ namespace evveVan.Engine
     public abstract class OutputInfo
     {
         public OutputFormat OutputFormat = OutputFormat.itUTF8;
-        public string OutputFile; // null: the output goes to OutputString
+        public string OutputFile; // null: to OutputString
         public string BeforeHit, AfterHit, Header, Footer, HtmlHead;
         public string OutputString { get; private set; }
         public ErrorReturn Errors { get; } = new ErrorReturn();

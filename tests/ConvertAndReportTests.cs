@@ -64,7 +64,7 @@ namespace evveVan.Engine.Tests
             {
                 report.SelectAll();
                 Assert.True(report.Execute());
-                Assert.Equal(results[0].Filename + ":(two *fox* three)|(six *fox* eight).", report.OutputString);
+                Assert.Equal(dir.Path + "/d/0:(two *fox* three)|(six *fox* eight).", report.OutputString);
             }
         }
 
@@ -72,16 +72,15 @@ namespace evveVan.Engine.Tests
         public void ReportSelectsARangeLimitsBlocksAndReadsParagraphs()
         {
             using (var dir = new TestFolder())
-            using (var results = Find(dir, "a fox\n\nb fox c\nd\n\ne fox", "fox", "fox"))
+            using (var results = Find(dir, "a fox\n\nb fox c\nd\n\ne fox", "fox fox", "fox"))
             using (var report = new SearchReportJob(results) { FileHeader = "%filename%;", ContextSeparator = "|" })
             {
                 report.SelectRange(1, 2);
                 Assert.True(report.Execute());
-                Assert.Equal(results[1].Filename + ";fox" + results[2].Filename + ";fox", report.OutputString);
+                Assert.Equal(dir.Path + "/d/1;fox fox" + dir.Path + "/d/2;fox", report.OutputString);
 
-                int i = results[0].HitCount == 3 ? 0 : results[1].HitCount == 3 ? 1 : 2;
                 report.ClearSelections();
-                report.SelectRange(i, i);
+                report.SelectRange(0, 0);
                 report.Flags = ReportFlags.dtsReportByParagraph;
                 report.FileHeader = null;
                 report.MaxContextBlocks = 2;
