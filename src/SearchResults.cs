@@ -31,11 +31,9 @@ namespace evveVan.Engine
         public void AddDoc(string indexPath, int docId, params int[] hits) => EngineApi.dts_pi_SR_AddDoc(ref Native, indexPath, docId, hits.Length, hits);
         public void AddDocs(string indexPath, params int[] docIds) => EngineApi.dts_pi_SR_AddDocs(ref Native, indexPath, docIds.Length, docIds);
 
-        public string UrlEncodeItem(int iItem, int maxLen = 0, string indexId = null) =>
-            Utils.TakeString(EngineApi.dts_pi_SR_UrlEncodeItem2(ref Native, iItem, maxLen, 0, 0, indexId));
+        public string UrlEncodeItem(int iItem, int maxLen = 0, string indexId = null) => Utils.TakeString(EngineApi.dts_pi_SR_UrlEncodeItem2(ref Native, iItem, maxLen, 0, 0, indexId));
         public bool UrlDecodeItem(string url, string indexPath = null) => EngineApi.dts_pi_SR_UrlDecodeItem(ref Native, url, indexPath) != 0;
 
-        // All items when iItem is -1.
         public string SerializeAsXml(int iItem = -1) => Utils.TakeString(EngineApi.dts_pi_SR_SerializeAsXml(ref Native, iItem));
         public bool SerializeFromXml(string xml) => EngineApi.dts_pi_SR_SerializeFromXml(ref Native, xml) != 0;
 
@@ -43,7 +41,7 @@ namespace evveVan.Engine
 
         public string MakePdfWebHighlightFile(int iItem) => Utils.TakeString(EngineApi.dts_pi_SR_MakePdfWebHighlightFile(Native.resultsHandle, iItem));
 
-        // Rectangles of the hits, five ints each: page, left, top, right, bottom.
+        // Five ints a hit: page, left, top, right, bottom.
         public int[] CalcPdfHitRects(int iItem, string inputFile = null) => Utils.TakeIntArray(EngineApi.dts_pi_SR_CalcPdfHitRects(ref Native, iItem, inputFile));
 
         public int[] ExecuteCalcPdfHitRectsJob(int iItem, string inputFile = null)

@@ -5,19 +5,19 @@
 using namespace std;
 
 typedef map<string, string> Pairs;
-struct dts_pi_CalcPdfHitRectsJob { int timeoutSeconds; Results* results; int item, dataFormat; const char16_t* inputFile; };
+struct dts_pi_CalcPdfHitRectsJob { int timeoutSeconds; Results* resultsHandle; int resultsItemIndex, dataFormatRequested; const char16_t* inputFile; };
 
 static Item* itemAt(Results* R, int i) { return R && (size_t)i < R->items.size() ? &R->items[i] : nullptr; }
 
 static bool in(const vector<Item>& v, const Item& o)
 {
-    return any_of(v.begin(), v.end(), [&](const Item& i) { return i.docId == o.docId && i.indexPath == o.indexPath && i.filename == o.filename; });
+    return any_of(v.begin(), v.end(), [&](auto& i) { return i.docId == o.docId && i.indexPath == o.indexPath && i.filename == o.filename; });
 }
 
 static vector<int> ints(const string& s)
 {
     vector<int> v;
-    for (const Word& w : words(s)) v.push_back(atoi(w.text.c_str()));
+    for (auto& w : words(s)) v.push_back(atoi(w.text.c_str()));
     return v;
 }
 
@@ -31,7 +31,7 @@ static pair<int64_t, string> key(const Item& i, int f)
 API int dts_pi_SR_Sort(dts_pi_SearchResults* r, int f, const char16_t*)
 {
     vector<Item>& v = resultsOf(r)->items;
-    stable_sort(v.begin(), v.end(), [=](const Item& a, const Item& b) { return !(f & 1) && (f & 2 ? key(a, f) < key(b, f) : key(b, f) < key(a, f)); });
+    stable_sort(v.begin(), v.end(), [=](auto& a, auto& b) { return !(f & 1) && (f & 2 ? key(a, f) < key(b, f) : key(b, f) < key(a, f)); });
     return 1;
 }
 
@@ -43,7 +43,7 @@ API int dts_pi_SR_SetSortKey(dts_pi_SearchResults* r, int iItem, const char16_t*
 
 API void dts_pi_SR_UnionWith(dts_pi_SearchResults* r, dts_pi_SearchResults* other)
 {
-    for (const Item& o : resultsOf(other)->items)
+    for (auto& o : resultsOf(other)->items)
         if (!in(resultsOf(r)->items, o)) resultsOf(r)->items.push_back(o);
     syncCount(r);
 }
@@ -51,7 +51,7 @@ API void dts_pi_SR_UnionWith(dts_pi_SearchResults* r, dts_pi_SearchResults* othe
 API void dts_pi_SR_IntersectionOf(dts_pi_SearchResults* r, dts_pi_SearchResults* a, dts_pi_SearchResults* b)
 {
     vector<Item> v;
-    for (const Item& i : resultsOf(a)->items)
+    for (auto& i : resultsOf(a)->items)
         if (in(resultsOf(b)->items, i)) v.push_back(i);
     resultsOf(r)->items = v;
     syncCount(r);
@@ -75,7 +75,8 @@ static string xmlText(string s, bool back)
 {
     const char* t[] = {"&", "&amp;", "<", "&lt;", ">", "&gt;", "\"", "&quot;"};
     for (int k = 0; k < 4; k++) {
-        string a = t[(back ? 3 - k : k) * 2 + back], b = t[(back ? 3 - k : k) * 2 + !back];
+        int j = (back ? 3 - k : k) * 2;
+        string a = t[j + back], b = t[j + !back];
         for (size_t i = 0; (i = s.find(a, i)) != string::npos; i += b.size()) s.replace(i, a.size(), b);
     }
     return s;
@@ -108,20 +109,20 @@ API void* dts_pi_SR_UrlEncodeItem2(dts_pi_SearchResults* r, int iItem, int maxLe
     if (!it) return nullptr;
     u = "index=" + urlEnc(ix.empty() ? it->indexPath : ix) + ";docId=" + to_string(it->docId) + ";hits=";
     for (int h : it->hits) u += to_string(h) + ",";
-    if (maxLen > 0) u.erase(u.find_last_of(",=", maxLen - 1) + 1); // the whole hits that fit
+    if (maxLen > 0) u.erase(u.find_last_of(",=", maxLen - 1) + 1); // whole hits only
     return newString(u);
 }
 
 API int dts_pi_SR_UrlDecodeItem(dts_pi_SearchResults* r, const char16_t* url, const char16_t* indexPath)
 {
     Pairs p;
-    for (const string& kv : splitList(utf8(url))) {
+    for (auto& kv : splitList(utf8(url))) {
         string& v = p[kv.substr(0, kv.find('='))];
         for (size_t k = kv.find('=') + 1; k && k < kv.size(); k += kv[k] == '%' ? 3 : 1)
             v += kv[k] == '%' ? (char)strtol(kv.substr(k + 1, 2).c_str(), nullptr, 16) : kv[k];
     }
     int n = r->count;
-    vector<int> hits = ints(p["hits"]);
+    auto hits = ints(p["hits"]);
     dts_pi_SR_AddDoc(r, indexPath && *indexPath ? indexPath : utf16(p["index"]).c_str(), atoi(p["docId"].c_str()), hits.size(), hits.data());
     return r->count > n;
 }
@@ -165,7 +166,7 @@ API int dts_pi_SR_SerializeFromXml(dts_pi_SearchResults* r, const char16_t* xml)
     return 1;
 }
 
-// Re-reads the file: hits for the results' request, size, date.
+// Re-reads the file: hits, size, date.
 API int dts_pi_SR_AutoUpdateSearchItem(dts_pi_SearchResults* r, int iItem, const char16_t* tempFilename)
 {
     Item* it = itemAt(resultsOf(r), iItem);
@@ -192,7 +193,7 @@ static void* hitRects(Results* h, int iItem, string file, dts_pi_Error_Return* e
     string t;
     if (!it) return addError(err, errBadArgument, "No such item"), nullptr;
     if (!readFile(file = file.empty() ? it->filename : file, t)) return addError(err, errNotFound, "Cannot read " + file), nullptr;
-    vector<Word> ws = words(t);
+    auto ws = words(t);
     vector<int> v;
     for (size_t h : it->hits)
         if (h < ws.size()) {
@@ -210,5 +211,5 @@ API void* dts_pi_SR_CalcPdfHitRects(dts_pi_SearchResults* r, int iItem, const ch
 
 API void* dts_pi_ExecuteCalcPdfHitRectsJob(dts_pi_CalcPdfHitRectsJob* job, dts_pi_Error_Return* err)
 {
-    return hitRects(job->results, job->item, utf8(job->inputFile), err);
+    return hitRects(job->resultsHandle, job->resultsItemIndex, utf8(job->inputFile), err);
 }
