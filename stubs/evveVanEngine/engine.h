@@ -74,7 +74,7 @@ struct Item {
     std::string filename, title, indexPath, sortKey;
     std::vector<int> hits; int docId = 0, score = 0, size = 0, typeId = 0, whichIndex = 0; int64_t modified = 0;
 };
-struct Results { std::vector<Item> items; std::string request; };
+struct Results { std::vector<Item> items; std::string request; int searchFlags = 0; };
 Results* resultsOf(dts_pi_SearchResults* r);     // creates the results when the handle is null
 void syncCount(dts_pi_SearchResults* r);
 void fillItem(const Item& it, dts_pi_SearchResultsItem* out);

@@ -172,7 +172,7 @@ API int dts_pi_SR_AutoUpdateSearchItem(dts_pi_SearchResults* r, int iItem, const
     Item* it = itemAt(resultsOf(r), iItem);
     string file = utf8(tempFilename), t;
     if (!it || !readFile(file = file.empty() ? it->filename : file, t)) return 0;
-    it->hits = hitsIn(t, parseRequest(resultsOf(r)->request, 0));
+    it->hits = hitsIn(t, parseRequest(resultsOf(r)->request, resultsOf(r)->searchFlags));
     it->score = it->hits.size(); it->size = t.size(); it->modified = fileTime(file);
     return 1;
 }

@@ -42,6 +42,7 @@ void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* e
     std::vector<std::pair<int, Doc>> docs; // each with the index it is in, -1 for a file
     out->items.clear();
     out->request = request;
+    out->searchFlags = job->SearchFlags;
     if (req.terms.empty())
         return addError(err, errBadArgument, "The request has no words");
     for (int i = 0; i < (int)paths.size(); i++) {
