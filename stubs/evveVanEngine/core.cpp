@@ -6,6 +6,7 @@
 #include <cstdio>
 #include <cstdlib>
 #include <cstring>
+#include <filesystem>
 #include <fstream>
 #include <sstream>
 #include <sys/stat.h>
@@ -119,6 +120,30 @@ bool wildcardMatch(const std::string& pattern, const std::string& name)
     }
     while (pi < p.size() && p[pi] == '*') pi++;
     return pi == p.size();
+}
+
+static bool matchesAny(const std::vector<std::string>& filters, const std::string& path)
+{
+    for (const std::string& f : filters)
+        if (wildcardMatch(f, path) || wildcardMatch(f, path.substr(path.rfind('/') + 1))) return true;
+    return false;
+}
+
+std::vector<std::string> filesIn(const std::string& folders, const std::string& include, const std::string& exclude, dts_pi_Error_Return* err)
+{
+    namespace fs = std::filesystem;
+    std::vector<std::string> inc = splitList(include), exc = splitList(exclude), out;
+    for (const std::string& folder : splitList(folders)) {
+        std::error_code ec;
+        fs::recursive_directory_iterator e(folder, fs::directory_options::skip_permission_denied, ec), end;
+        if (ec) addError(err, errNotFound, "Folder not found: " + folder);
+        for (; e != end; e.increment(ec))
+            if (e->is_regular_file() && (inc.empty() || matchesAny(inc, e->path())) && !matchesAny(exc, e->path()))
+                out.push_back(e->path());
+    }
+    std::sort(out.begin(), out.end());
+    out.erase(std::unique(out.begin(), out.end()), out.end());
+    return out;
 }
 
 int64_t fileTime(const std::string& path)

@@ -40,6 +40,8 @@ std::vector<std::string> splitList(const std::string& s); // items separated by 
 bool readFile(const std::string& path, std::string& out);
 bool writeFile(const std::string& path, const std::string& data);
 bool wildcardMatch(const std::string& pattern, const std::string& name); // * and ?, case-insensitive
+// The files under folders (lists, see splitList) that an include filter (when any) and no exclude filter match, sorted.
+std::vector<std::string> filesIn(const std::string& folders, const std::string& include, const std::string& exclude, dts_pi_Error_Return* err);
 std::string lower(std::string s);
 int64_t fileTime(const std::string& path);       // seconds since 1970, or -1 when missing
 void debugLog(const std::string& line);

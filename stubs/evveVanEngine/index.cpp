@@ -2,7 +2,6 @@
 #include "engine.h"
 #include <algorithm>
 #include <ctime>
-#include <dirent.h>
 #include <map>
 #include <set>
 #include <sys/stat.h>
@@ -112,44 +111,9 @@ struct IndexRun {
     }
 };
 
-static void listFiles(const std::string& folder, std::vector<std::string>& out)
-{
-    DIR* dir = opendir(folder.c_str());
-    if (!dir)
-        return;
-    while (dirent* e = readdir(dir)) {
-        std::string name = e->d_name, path = folder + "/" + name;
-        struct stat st;
-        if (name == "." || name == ".." || stat(path.c_str(), &st) != 0)
-            continue;
-        if (S_ISDIR(st.st_mode)) listFiles(path, out);
-        else out.push_back(path);
-    }
-    closedir(dir);
-}
-
-static bool matchesAny(const std::vector<std::string>& filters, const std::string& path)
-{
-    std::string name = path.substr(path.rfind('/') + 1);
-    for (const std::string& f : filters)
-        if (wildcardMatch(f, name) || wildcardMatch(f, path)) return true;
-    return false;
-}
-
 static void addFolders(IndexRun& run, const dts_pi_IndexJob* job)
 {
-    std::vector<std::string> files, include = splitList(utf8(job->IncludeFilters)), exclude = splitList(utf8(job->ExcludeFilters));
-    for (const std::string& folder : splitList(utf8(job->FoldersToIndex))) {
-        struct stat st;
-        if (stat(folder.c_str(), &st) != 0 || !S_ISDIR(st.st_mode)) {
-            addError(run.err, errNotFound, "Folder to index not found: " + folder);
-            continue;
-        }
-        std::vector<std::string> all;
-        listFiles(folder, all);
-        for (const std::string& f : all)
-            if ((include.empty() || matchesAny(include, f)) && !matchesAny(exclude, f)) files.push_back(f);
-    }
+    std::vector<std::string> files = filesIn(utf8(job->FoldersToIndex), utf8(job->IncludeFilters), utf8(job->ExcludeFilters), run.err);
     run.filesToIndex += (int)files.size();
     run.progress(3004 /* dtsnIndexCheckingFiles */, 3 /* ixStepCheckingFiles */);
     for (const std::string& f : files) {

@@ -1,7 +1,6 @@
 // Stand-in of the native evveVan Engine: searching indexes and folders not indexed. See engine.h.
 #include "engine.h"
 #include <algorithm>
-#include <filesystem>
 #include <set>
 
 struct dts_pi_SearchProgressInfo { int structSize, updateType, filesToSearch, filesSearched, totalHitCount, totalFileCount; const char* currentIndexPath; };
@@ -31,14 +30,11 @@ static std::vector<int> exactHits(const std::string& text, const std::string& re
 
 void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* err, dts_pi_SearchStatusHandler* h)
 {
-    namespace fs = std::filesystem;
     static dts_pi_SearchStatusHandler none{};
     h = h && h->bHaveData ? h : &none;
     std::string request = utf8(job->Request), index;
     Request req = parseRequest(request, job->SearchFlags);
-    std::vector<std::string> paths = splitList(utf8(job->IndexesToSearch)), inc = splitList(utf8(job->IncludeFilters)),
-        exc = splitList(utf8(job->ExcludeFilters));
-    std::set<std::string> files;
+    std::vector<std::string> paths = splitList(utf8(job->IndexesToSearch));
     std::vector<std::pair<int, Doc>> docs; // each with the index it is in, -1 for a file
     out->items.clear();
     out->request = request;
@@ -52,20 +48,7 @@ void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* e
         for (const Doc& d : ix.docs)
             if (!d.deleted && filterSelects(job->SearchFilterHandle, paths[i], d.id)) docs.push_back({i, d});
     }
-    auto match = [](const std::vector<std::string>& filters, const std::string& path) {
-        for (const std::string& f : filters)
-            if (wildcardMatch(f, path) || wildcardMatch(f, path.substr(path.rfind('/') + 1))) return true;
-        return false;
-    };
-    for (const std::string& folder : splitList(utf8(job->FoldersToSearch))) {
-        std::error_code ec;
-        fs::recursive_directory_iterator e(folder, fs::directory_options::skip_permission_denied, ec), end;
-        if (ec) addError(err, errNotFound, "Folder to search not found: " + folder);
-        for (; e != end; e.increment(ec))
-            if (e->is_regular_file() && (inc.empty() || match(inc, e->path())) && !match(exc, e->path()))
-                files.insert(e->path());
-    }
-    for (const std::string& f : files)
+    for (const std::string& f : filesIn(utf8(job->FoldersToSearch), utf8(job->IncludeFilters), utf8(job->ExcludeFilters), err))
         docs.push_back({-1, Doc()}), docs.back().second.name = f;
     int n = (int)docs.size(), k = 0, hitCount = 0;
     auto progress = [&](int type) {
