@@ -1,4 +1,4 @@
-// Containers (dtsContainerApi_*): reads ustar/POSIX tar only, skipping pax and GNU headers.
+// Stand-in of the native evveVan Engine: containers (dtsContainerApi_*), tar only, skipping pax and GNU headers.
 #include "engine.h"
 #include <cstring>
 

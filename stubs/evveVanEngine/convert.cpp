@@ -1,4 +1,4 @@
-// Stand-in of the engine: the file converter. Input is read as text; options it does not model are ignored.
+// Stand-in of the native evveVan Engine: the file converter. Input is read as text; options it does not model are ignored.
 #include "engine.h"
 #include <algorithm>
 

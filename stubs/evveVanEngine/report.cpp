@@ -1,4 +1,4 @@
-// Stand-in of the engine: search reports, by words or blank-line separated paragraphs. Other options are ignored.
+// Stand-in of the native evveVan Engine: search reports, by words or blank-line separated paragraphs. Other options are ignored.
 #include "engine.h"
 
 struct dts_pi_SearchReportJob {
