@@ -73,4 +73,12 @@ namespace evveVan.Engine
         public string inputFile;
     }
 
+    // Options for extracting what a document embeds while it is converted
+    [StructLayout(LayoutKind.Sequential, Pack = 8)]
+    internal struct dts_pi_ExtractionOptions
+    {
+        public int Flags;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string OutputLocation;
+    }
 }
