@@ -15,7 +15,7 @@ namespace evveVan.Engine
         public bool OpenFile(string path)
         {
             Close();
-            return Call(path, p => dtsContainerApi_OpenFile(handle, p)) != 0;
+            return Utils.WithUtf16(path, p => dtsContainerApi_OpenFile(handle, p)) != 0;
         }
 
         public bool OpenStream(Stream input)
@@ -44,14 +44,14 @@ namespace evveVan.Engine
         public string ErrorMessage => Utils.MakeStringFromUtf8(dtsContainerApi_GetErrorMessage(handle));
         public int ErrorCode => dtsContainerApi_GetErrorCode(handle);
         public bool ReadDirectory() => dtsContainerApi_ReadDirectory(handle) != 0;
-        public bool ExtractToFile(string path) => Call(path, p => dtsContainerApi_ExtractToFile(handle, p)) != 0;
+        public bool ExtractToFile(string path) => Utils.WithUtf16(path, p => dtsContainerApi_ExtractToFile(handle, p)) != 0;
 
         public ContainerItem GetInfo(int index) => Item(dtsContainerApi_GetInfoByIndex(handle, index, ref found));
-        public ContainerItem GetInfo(string name) => Item(Call(name, p => dtsContainerApi_GetInfoByName(handle, p, ref found)));
+        public ContainerItem GetInfo(string name) => Item(Utils.WithUtf16(name, p => dtsContainerApi_GetInfoByName(handle, p, ref found)));
         public ContainerItem GetFirst() => Item(dtsContainerApi_GetFirst(handle, ref found));
         public ContainerItem GetNext() => Item(dtsContainerApi_GetNext(handle, ref found));
         public ContainerItem FindInDirectory(int ordinal) => Item(dtsContainerApi_FindInDirectoryByOrdinal(handle, ordinal, ref found));
-        public ContainerItem FindInDirectory(string name) => Item(Call(name, p => dtsContainerApi_FindInDirectoryByName(handle, p, ref found)));
+        public ContainerItem FindInDirectory(string name) => Item(Utils.WithUtf16(name, p => dtsContainerApi_FindInDirectoryByName(handle, p, ref found)));
 
         public byte[] ExtractToMemory()
         {
@@ -83,14 +83,6 @@ namespace evveVan.Engine
             var item = new ContainerItem();
             found.copyTo(item);
             return item;
-        }
-
-        private static int Call(string s, Func<IntPtr, int> call)
-        {
-            IntPtr p = Marshal.StringToHGlobalUni(s);
-            int ok = call(p);
-            Marshal.FreeHGlobal(p);
-            return ok;
         }
     }
 }

@@ -53,21 +53,13 @@ namespace evveVan.Engine
         public bool Equals(SearchFilter other) => EngineApi.dtsSF_Equals(Handle, other.Handle) != 0;
         public SearchFilter Copy() => new SearchFilter(EngineApi.dtsSF_Copy(Handle));
 
-        public bool Write(string fileName) => WithName(fileName, name => EngineApi.dtsSF_Write(Handle, name) != 0);
+        public bool Write(string fileName) => Utils.WithUtf16(fileName, name => EngineApi.dtsSF_Write(Handle, name) != 0);
 
         // Null when the file is not a filter.
         public static SearchFilter Read(string fileName)
         {
-            IntPtr h = WithName(fileName, EngineApi.dtsSF_Read);
+            IntPtr h = Utils.WithUtf16(fileName, EngineApi.dtsSF_Read);
             return h == IntPtr.Zero ? null : new SearchFilter(h);
-        }
-
-        private static T WithName<T>(string fileName, Func<IntPtr, T> call)
-        {
-            IntPtr name = Marshal.StringToHGlobalUni(fileName);
-            T result = call(name);
-            Marshal.FreeHGlobal(name);
-            return result;
         }
 
         // False when an index cannot be read.

@@ -19,6 +19,20 @@ namespace evveVan.Engine
             return Encoding.UTF8.GetString(bytes);
         }
 
+        // Calls with s as a UTF-16 string that lives for the call.
+        public static T WithUtf16<T>(string s, Func<IntPtr, T> call)
+        {
+            IntPtr p = Marshal.StringToHGlobalUni(s);
+            try
+            {
+                return call(p);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(p);
+            }
+        }
+
         // Reads the text of a dtssString handle the engine returned, then deletes the handle.
         public static string TakeString(IntPtr hStr)
         {
