@@ -13,12 +13,15 @@ struct dts_pi_OutputInfo {
 };
 struct dts_pi_FileConverter_Return { int DetectedTypeId; void* OutputString; int WasTruncated; };
 
-// A document's text: from its index, else from its file.
-bool docText(const Item& it, std::string& text, dts_pi_Error_Return* err)
+// A document's text: from its index (ix, loaded when it is another), else from its file.
+bool docText(const Item& it, Index& ix, std::string& text, dts_pi_Error_Return* err)
 {
-    Index ix;
-    ix.path = it.indexPath;
-    Doc* d = ix.load() ? ix.find(it.docId) : nullptr;
+    if (ix.path != it.indexPath) {
+        ix = Index();
+        ix.path = it.indexPath;
+        ix.load();
+    }
+    Doc* d = ix.find(it.docId);
     if (d) text = d->text;
     else if (!readFile(it.filename, text)) { addError(err, errNotFound, "Cannot read " + it.filename); return false; }
     return true;
@@ -84,7 +87,7 @@ API void dts_pi_ExecuteFileConverter(dts_pi_FileConverter* fc, void* extractionO
     if (it) hits.insert(hits.end(), it->hits.begin(), it->hits.end());
     if (s->pData && !it) text.assign((const char*)s->pData, s->length);
     else if (fc->InputText && !it) text = utf8(fc->InputText);
-    else if (!docText(it ? *it : in, text, err)) return;
+    else if (Index ix; !docText(it ? *it : in, ix, text, err)) return;
     ret->DetectedTypeId = detectType(text);
     deliver(markHits(text, words(text), -1, 0, hits, o), o, ret, err);
 }

@@ -7,7 +7,7 @@ struct dts_pi_SearchReportJob {
 };
 struct dts_pi_OutputInfo;
 struct dts_pi_FileConverter_Return;
-bool docText(const Item& it, std::string& text, dts_pi_Error_Return* err);
+bool docText(const Item& it, Index& ix, std::string& text, dts_pi_Error_Return* err);
 std::string markHits(const std::string& text, const std::vector<Word>& ws, int lo, int hi, std::vector<int> hits, const dts_pi_OutputInfo* o);
 void deliver(const std::string& body, const dts_pi_OutputInfo* o, dts_pi_FileConverter_Return* ret, dts_pi_Error_Return* err);
 
@@ -46,9 +46,10 @@ API void dts_pi_ExecuteSearchReportJob(dts_pi_SearchReportJob* j, dts_pi_OutputI
     bool byPara = j->Flags & 1; // dtsReportByParagraph
     int n = std::max(byPara ? j->ParagraphsOfContext : j->WordsOfContext, 0);
     std::string out, text;
+    Index ix;
     for (size_t i = 0; i < rj->items.size(); i++) {
         const Item& it = rj->items[i];
-        if (!rj->selected[i] || !docText(it, text, err)) continue;
+        if (!rj->selected[i] || !docText(it, ix, text, err)) continue;
         std::vector<Word> ws = words(text);
         std::vector<int> para(ws.size()); // each word's paragraph
         for (size_t w = 1; w < ws.size(); w++) {
