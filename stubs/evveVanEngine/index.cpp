@@ -79,16 +79,32 @@ struct IndexRun {
     Index ix;
     dts_pi_IndexStatusHandler* handler;
     dts_pi_Error_Return* err;
-    int filesToIndex = 0, filesIndexed = 0;
+    int filesToIndex = 0, filesIndexed = 0, liveDocs = 0;
+    std::map<std::string, int> wordDocs; // the live documents each word is in
+
+    void count(const Doc& d, int by)
+    {
+        std::set<std::string> seen;
+        liveDocs += by;
+        for (const Word& w : words(d.text))
+            if (seen.insert(w.text).second && (wordDocs[w.text] += by) == 0) wordDocs.erase(w.text);
+    }
+
+    void recount()
+    {
+        wordDocs.clear();
+        liveDocs = 0;
+        for (const Doc& d : ix.docs)
+            if (!d.deleted) count(d, 1);
+    }
 
     void progress(int updateType, int step, const std::string& file = "")
     {
         if (!handler || !handler->pOnProgressUpdateFn)
             return;
-        dts_pi_IndexProgressInfo p = {sizeof(p), updateType, step, 0, filesToIndex, filesIndexed, 0, (int)tally(ix, 1, "").size(),
+        dts_pi_IndexProgressInfo p = {sizeof(p), updateType, step, 0, filesToIndex, filesIndexed, liveDocs, (int)wordDocs.size(),
                                       file.c_str(), ix.path.c_str()};
         p.percentDone = filesToIndex ? filesIndexed * 100 / filesToIndex : 100;
-        for (const Doc& d : ix.docs) p.docsInIndex += !d.deleted;
         handler->pOnProgressUpdateFn(&p, handler->thisHandle);
     }
 
@@ -104,9 +120,10 @@ struct IndexRun {
     int add(Doc d)
     {
         Doc* old = ix.findByName(d.name);
-        if (old) { d.id = old->id; old->deleted = true; }
+        if (old) { d.id = old->id; old->deleted = true; count(*old, -1); }
         else d.id = ix.nextId++;
         ix.docs.push_back(d);
+        count(d, 1);
         return d.id;
     }
 };
@@ -202,6 +219,7 @@ static void executeIndexJob(dts_pi_IndexJob* job, dts_pi_Error_Return* err, std:
     }
     else if (!run.ix.load())
         return addError(err, errNotFound, "No index at " + run.ix.path);
+    run.recount();
     if (job->ActionMerge)
         mergeIndexes(run, utf8(job->IndexesToMerge));
     if (job->ActionAdd)
@@ -216,6 +234,7 @@ static void executeIndexJob(dts_pi_IndexJob* job, dts_pi_Error_Return* err, std:
         addError(err, errNotFound, "Cannot read " + listName);
     for (const std::string& name : splitList(list))
         if (Doc* d = run.ix.findByName(name)) d->deleted = true;
+    run.recount();
     if (job->ActionCompress) {
         run.progress(3013 /* dtsnIndexCompressProgress */, 7 /* ixStepCompressing */);
         auto& docs = run.ix.docs;
