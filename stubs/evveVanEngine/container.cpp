@@ -45,7 +45,8 @@ static int found(void* h, int i, NativeContainerItem* d)
 API int dtsContainerApi_GetInfoByName(void* h, const char16_t* n, NativeContainerItem* d)
 {
     int i = (int)B->items.size();
-    while (--i >= 0 && B->items[i].name != utf8(n)) {}
+    std::string name = utf8(n);
+    while (--i >= 0 && B->items[i].name != name) {}
     return found(h, i, d);
 }
 
