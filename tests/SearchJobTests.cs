@@ -69,6 +69,8 @@ namespace evveVan.Engine.Tests
             job.IncludeFilters.Add("*.txt");
             job.ExcludeFilters.Add("e*");
             Assert.Equal("d.txt 1", Found(job));
+            dir.Write("p/f.txt", "“apple”—pie");
+            Assert.Equal("d.txt 1, f.txt 1", Found(job));
         }
 
         [Fact]
