@@ -106,7 +106,7 @@ namespace evveVan.Engine.Tests
         {
             string a = dir.Write("d/a.txt", "one"), b = dir.Write("d/b.txt", "two"), other = dir.Path + "/o";
             dir.Write("d/c.txt", "three");
-            Job(ix, "d").Execute();
+            new IndexJob { IndexPath = ix, ActionCreate = true, ActionAdd = true, FoldersToIndex = { Path.GetRelativePath(".", dir.Path + "/d") } }.Execute();
             Job(other, "d").Execute();
             File.Delete(a);
             Assert.True(new IndexJob { IndexPath = ix, ActionRemoveDeleted = true, ActionRemoveListed = true, ToRemoveListName = dir.Write("rm", b) }.Execute());

@@ -139,7 +139,7 @@ std::vector<std::string> filesIn(const std::string& folders, const std::string& 
         if (ec) addError(err, errNotFound, "Folder not found: " + folder);
         for (; e != end; e.increment(ec))
             if (e->is_regular_file() && (inc.empty() || matchesAny(inc, e->path())) && !matchesAny(exc, e->path()))
-                out.push_back(e->path());
+                out.push_back(fs::absolute(e->path()).lexically_normal());
     }
     std::sort(out.begin(), out.end());
     out.erase(std::unique(out.begin(), out.end()), out.end());
