@@ -69,8 +69,10 @@ namespace evveVan.Engine.Tests
             job.IncludeFilters.Add("*.txt");
             job.ExcludeFilters.Add("e*");
             Assert.Equal("d.txt 1", Found(job));
-            dir.Write("p/f.txt", "“apple”—pie");
+            dir.Write("p/f.txt", "“apple”— " + new string('é', 40));
             Assert.Equal("d.txt 1, f.txt 1", Found(job));
+            job.Execute();
+            Assert.DoesNotContain('\uFFFD', job.Results.GetItem(1).Title);
         }
 
         [Fact]

@@ -370,8 +370,9 @@ Item makeItem(const Doc& d, const std::string& indexPath, const std::vector<int>
     it.filename = d.name; it.indexPath = indexPath; it.hits = hits; it.docId = d.id;
     it.score = (int)hits.size(); it.size = (int)d.size; it.typeId = d.typeId; it.whichIndex = whichIndex;
     it.modified = d.date;
-    size_t eol = d.text.find('\n');
-    it.title = d.text.substr(0, std::min(eol, (size_t)80));
+    size_t eol = d.text.find('\n'), n = std::min(eol, (size_t)80);
+    while (n && n < d.text.size() && (d.text[n] & 0xC0) == 0x80) n--; // not within a character
+    it.title = d.text.substr(0, n);
     while (!it.title.empty() && isspace((unsigned char)it.title.back())) it.title.pop_back();
     return it;
 }
