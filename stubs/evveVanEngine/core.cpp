@@ -206,22 +206,21 @@ API void dtssIntArrayDelete(std::vector<int>* h) { delete h; }
 
 // ---- words ----
 
-static bool isWordByte(unsigned char c) { return isalnum(c) || c >= 0x80; }
-
-// The length of the UTF-8 punctuation or space at i (U+2000 to U+206F, U+00A0, U+00AB, U+00BB), else 0.
-static size_t punctuation(const std::string& t, size_t i)
+// The length of the separator at i: a byte that is not a letter or digit, or UTF-8 punctuation or space
+// (U+2000 to U+206F, U+00A0, U+00AB, U+00BB); 0 within a word.
+static size_t separator(const std::string& t, size_t i)
 {
     unsigned char a = t[i], b = i + 1 < t.size() ? t[i + 1] : 0;
-    return a == 0xE2 && (b == 0x80 || b == 0x81) ? 3 : a == 0xC2 && (b == 0xA0 || b == 0xAB || b == 0xBB) ? 2 : 0;
+    return a == 0xE2 && (b == 0x80 || b == 0x81) ? 3 : a == 0xC2 && (b == 0xA0 || b == 0xAB || b == 0xBB) ? 2 : !isalnum(a) && a < 0x80;
 }
 
 std::vector<Word> words(const std::string& text)
 {
     std::vector<Word> out;
     for (size_t i = 0; i < text.size();) {
-        if (!isWordByte(text[i]) || punctuation(text, i)) { i += std::max(punctuation(text, i), (size_t)1); continue; }
+        if (size_t n = separator(text, i)) { i += n; continue; }
         size_t start = i;
-        while (i < text.size() && isWordByte(text[i]) && !punctuation(text, i)) i++;
+        while (i < text.size() && !separator(text, i)) i++;
         out.push_back({lower(text.substr(start, i - start)), start, i});
     }
     return out;
