@@ -276,7 +276,7 @@ namespace evveVan.Engine
 
         [DllImport(EngineDll, EntryPoint = "dtsSF_SelectItems",
             CallingConvention = CallingConvention.Cdecl)]
-        public static extern void dtsSF_SelectItems(IntPtr m_hFilter, int iIndex, UInt32 firstId, UInt32 lastId, int fSelected);
+        public static extern void dtsSF_SelectItems(IntPtr hFilter, int iIndex, UInt32 firstId, UInt32 lastId, int fSelected);
 
         [DllImport(EngineDll, EntryPoint = "dtsSF_MakeFromSearchResults",
             CallingConvention = CallingConvention.Cdecl)]
