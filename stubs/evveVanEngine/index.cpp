@@ -145,7 +145,7 @@ static void addFolders(IndexRun& run, const dts_pi_IndexJob* job)
             addError(run.err, errReadFailed, "Cannot read " + f);
             continue;
         }
-        d.size = (int64_t)d.text.size(); d.typeId = detectType(d.text);
+        d.size = d.text.size(); d.typeId = detectType(d.text);
         run.add(d);
         run.filesIndexed++;
         run.progress(3009 /* dtsnIndexFileDone */, 4, f);
@@ -163,7 +163,7 @@ static void addSource(IndexRun& run, dts_pi_DataSource& ds)
         Doc d;
         d.name = utf8(doc.Name); d.fields = utf8(doc.Fields); d.date = doc.ModifiedTime;
         d.text.assign((const char*)s.pData, s.pData ? (size_t)s.length : 0);
-        d.size = (int64_t)d.text.size(); d.typeId = detectType(d.text);
+        d.size = d.text.size(); d.typeId = detectType(d.text);
         dts_pi_DataSourceDocResult r = {0, (int)words(d.text).size(), d.typeId, 0, nullptr};
         const char* e = "A document has no name";
         run.filesToIndex++;

@@ -68,7 +68,7 @@ void runSearch(const dts_pi_SearchJob* job, Results* out, dts_pi_Error_Return* e
         if (i < 0) {
             if (h->pOnSearchingFileFn) h->pOnSearchingFileFn(d.name.c_str(), n, k, h->thisHandle);
             if (!readFile(d.name, d.text)) { addError(err, errReadFailed, "Cannot read " + d.name); continue; }
-            d.date = fileTime(d.name); d.size = (int64_t)d.text.size(); d.typeId = detectType(d.text);
+            d.date = fileTime(d.name); d.size = d.text.size(); d.typeId = detectType(d.text);
         }
         std::vector<int> hits = i < 0 && job->UnindexedSearchFlags & 1 /* dtsUSearchCaseSensitive */ ? exactHits(d.text, request, req.any) : hitsIn(d.text, req);
         if (hits.empty())
