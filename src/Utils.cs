@@ -68,7 +68,7 @@ namespace evveVan.Engine
             if (hArray == IntPtr.Zero)
                 return new int[0];
             int[] items = new int[EngineApi.dtssIntArrayGetLength(hArray)];
-            IntPtr buf = Marshal.AllocHGlobal(items.Length * 4 + 4);
+            IntPtr buf = Marshal.AllocHGlobal((items.Length + 1) * sizeof(int));
             try
             {
                 EngineApi.dtssIntArrayGetItems(hArray, buf, items.Length);
