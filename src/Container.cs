@@ -9,7 +9,7 @@ namespace evveVan.Engine
     public class Container : IDisposable
     {
         private IntPtr handle = dtsContainerApi_Create();
-        private IntPtr stream;  // a dts_pi_Stream (16 bytes) then its bytes, kept while open
+        private IntPtr stream;  // a dts_pi_Stream then its bytes, kept while open
         private NativeContainerItem found;
 
         public bool OpenFile(string path)
@@ -23,10 +23,10 @@ namespace evveVan.Engine
             Close();
             var bytes = new MemoryStream();
             input.CopyTo(bytes);
-            int len = (int)bytes.Length;
-            stream = Marshal.AllocHGlobal(16 + len);
-            Marshal.Copy(bytes.GetBuffer(), 0, stream + 16, len);
-            Marshal.StructureToPtr(new dts_pi_Stream { pData = stream + 16, length = len }, stream, false);
+            int len = (int)bytes.Length, head = Marshal.SizeOf<dts_pi_Stream>();
+            stream = Marshal.AllocHGlobal(head + len);
+            Marshal.Copy(bytes.GetBuffer(), 0, stream + head, len);
+            Marshal.StructureToPtr(new dts_pi_Stream { pData = stream + head, length = len }, stream, false);
             return dtsContainerApi_OpenStream(handle, stream) != 0;
         }
 
