@@ -15,7 +15,7 @@ namespace evveVan.Engine.Tests
             public void OnFound(SearchResultsItem it) => Log.Add($"+{Path.GetFileName(it.Filename)} {it.HitCount}");
             public void OnSearchingFile(string n, int searched, int toSearch) => Log.Add($"{Path.GetFileName(n)} {searched}/{toSearch}");
             public void OnSearchingIndex(string n) => Log.Add(n);
-            public AbortValue CheckForAbort() => (AbortValue)(Abort ? 1 : 0);
+            public AbortValue CheckForAbort() => Abort ? AbortValue.dtsAbort : AbortValue.dtsContinue;
         }
 
         // Indexes d/ and leaves p/ unindexed.
