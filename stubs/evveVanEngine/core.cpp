@@ -135,11 +135,11 @@ std::vector<std::string> filesIn(const std::string& folders, const std::string& 
     std::vector<std::string> inc = splitList(include), exc = splitList(exclude), out;
     for (const std::string& folder : splitList(folders)) {
         std::error_code ec;
-        fs::recursive_directory_iterator e(folder, fs::directory_options::skip_permission_denied, ec), end;
+        fs::recursive_directory_iterator e(fs::absolute(folder).lexically_normal(), fs::directory_options::skip_permission_denied, ec), end;
         if (ec) addError(err, errNotFound, "Folder not found: " + folder);
         for (; e != end; e.increment(ec))
             if (e->is_regular_file() && (inc.empty() || matchesAny(inc, e->path())) && !matchesAny(exc, e->path()))
-                out.push_back(fs::absolute(e->path()).lexically_normal());
+                out.push_back(e->path());
     }
     std::sort(out.begin(), out.end());
     out.erase(std::unique(out.begin(), out.end()), out.end());
