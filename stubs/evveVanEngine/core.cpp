@@ -207,7 +207,7 @@ API void dtssIntArrayDelete(std::vector<int>* h) { delete h; }
 // ---- words ----
 
 // The length of the separator at i: a byte that is not a letter or digit, or UTF-8 punctuation or space
-// (U+2000 to U+206F, U+00A0, U+00AB, U+00BB); 0 within a word.
+// (U+2000 to U+207F, U+00A0, U+00AB, U+00BB); 0 within a word.
 static size_t separator(const std::string& t, size_t i)
 {
     unsigned char a = t[i], b = i + 1 < t.size() ? t[i + 1] : 0;
